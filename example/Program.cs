@@ -1,5 +1,4 @@
-// The start: does Unity's part for the scripts in src/. It lays out each script's objects in code, delivers
-// the player's moves and button presses from the command line, plays the frames and prints what happens.
+// The start: does Unity's part for the scripts in src/, as README.md tells.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -41,11 +41,11 @@ public class GetIntoCarButtonHandler : MonoBehaviour
             if (OnGetIntoCar != null)
             {
                 OnGetIntoCar(car.gameObject);
-                GetInBTN.SetActive(false);
-                GetOutBTN.SetActive(true);
-                playerControls.SetActive(false);
-                vehicleControls.SetActive(true);
             }
+            GetInBTN.SetActive(false);
+            GetOutBTN.SetActive(true);
+            playerControls.SetActive(false);
+            vehicleControls.SetActive(true);
         }
         
     }
@@ -55,10 +55,10 @@ public class GetIntoCarButtonHandler : MonoBehaviour
         if (OnGetOutOfCar != null)
         {
             OnGetOutOfCar(car.gameObject);
-            car = null;
-            GetOutBTN.SetActive(false);
-            playerControls.SetActive(true);
-            vehicleControls.SetActive(false);
         }
+        car = null;
+        GetOutBTN.SetActive(false);
+        playerControls.SetActive(true);
+        vehicleControls.SetActive(false);
     }
 }

@@ -23,8 +23,8 @@ public class MakingFood : MonoBehaviour {
         if (onSetTarget != null)
         {
             onSetTarget(transform);
-            playerAnim=new AnimatorOverrideController(carryingAnimator.runtimeAnimatorController);
         }
+        playerAnim=new AnimatorOverrideController(carryingAnimator.runtimeAnimatorController);
     }
 
     private void OnTriggerEnter(Collider other) {

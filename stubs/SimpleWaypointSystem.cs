@@ -1,5 +1,4 @@
-// Stand-in for the Simple Waypoint System asset: the bus's path mover. StartMove sets it moving, which the
-// example shows; it moves nothing, since there is no path or renderer here.
+// Stand-in for the Simple Waypoint System asset: the bus's path mover. StartMove only sets it moving.
 namespace SWS
 {
     public class splineMove : UnityEngine.MonoBehaviour

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: the members that src/ calls, in Unity's order, and Engine, which holds the
-// scene, plays frames and empties the scene. It renders, animates and sounds nothing: it keeps the state set.
+// Stand-in for the Unity engine: the members that src/ calls, in Unity's order, and Engine, which plays frames.
+// It renders, animates and sounds nothing: it keeps the state set.
 using System;
 using System.Collections;
 using System.Collections.Generic;

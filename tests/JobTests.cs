@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +55,16 @@ public class JobTests
         Assert.Single(events, e => e == "onLevelComplete");
     }
 
+    // Runs that with nothing listening to the script's static event of that name.
+    static void Unheard(Type script, string name, Action run)
+    {
+        FieldInfo field = script.GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
+        object listeners = field.GetValue(null);
+        field.SetValue(null, null);
+        run();
+        field.SetValue(null, listeners);
+    }
+
     static string ModelPlays(GameObject dad)
     {
         return dad.transform.GetChild(0).gameObject.GetComponent<Animator>().playing;
@@ -96,7 +107,9 @@ public class JobTests
     public void MakingFoodLastPointBowsThenCompletesTheLevel()
     {
         MakingFood point = Program.LayOutMakingFood(true);
-        Program.WalkIn(point, "Player");
+        GameObject player = null;
+        Unheard(typeof(MakingFood), "onSetTarget", () => player = Program.WalkIn(point, "Player"));
+        Assert.IsType<AnimatorOverrideController>(player.GetComponent<Animator>().runtimeAnimatorController);
         After(2, () => ModelPlays(point.VirtalDad) == "bow_idle");
         CompletesLevelOnce(point.succesParticle, 3, 3);
     }
@@ -151,6 +164,8 @@ public class JobTests
     {
         GetIntoCarButtonHandler handler = Program.LayOutCar();
         GameObject[] seen = { handler.GetInBTN, handler.GetOutBTN, handler.playerControls, handler.vehicleControls };
+        Program.Press(handler, "GetInto");
+        Assert.Equal("playerControls", Shown(seen));
         Program.Press(handler, "near");
         Assert.Equal("GetInBTN playerControls", Shown(seen));
         Program.Press(handler, "GetInto");
@@ -158,15 +173,11 @@ public class JobTests
         Program.Press(handler, "GetOut");
         Assert.Equal("playerControls", Shown(seen));
         Assert.Equal(new[] { "OnGetIntoCar car", "OnGetOutOfCar car" }, events);
-    }
-
-    [Fact]
-    public void GettingIntoTheCarWithNoCarNearDoesNothing()
-    {
-        GetIntoCarButtonHandler handler = Program.LayOutCar();
-        Program.Press(handler, "GetInto");
-        Assert.Equal("playerControls", Shown(handler.GetInBTN, handler.GetOutBTN, handler.playerControls, handler.vehicleControls));
-        Assert.Empty(events);
+        Program.Press(handler, "near");
+        Unheard(typeof(GetIntoCarButtonHandler), "OnGetIntoCar", () => Program.Press(handler, "GetInto"));
+        Assert.Equal("GetOutBTN vehicleControls", Shown(seen));
+        Unheard(typeof(GetIntoCarButtonHandler), "OnGetOutOfCar", () => Program.Press(handler, "GetOut"));
+        Assert.Equal("playerControls", Shown(seen));
     }
 
     [Fact]
