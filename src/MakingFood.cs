@@ -46,7 +46,7 @@ public class MakingFood : MonoBehaviour {
             other.gameObject.SetActive(false);
             player = other.gameObject;
             anim = player.GetComponent<Animator>();
-            anim.runtimeAnimatorController = playerAnim as RuntimeAnimatorController;
+            anim.runtimeAnimatorController = playerAnim;
         }
 	}
 
