@@ -40,7 +40,7 @@ public class MakingFood : MonoBehaviour {
             }
             else
             {
-                StartCoroutine(playWakeUpAniumation());
+                StartCoroutine(LevelUp());
             }
             checkPointPartcle.SetActive(false);
             other.gameObject.SetActive(false);
@@ -66,7 +66,7 @@ public class MakingFood : MonoBehaviour {
         audioSource.Stop();
     }
 
-    IEnumerator playWakeUpAniumation()
+    IEnumerator LevelUp()
     {
         yield return new WaitForSeconds(2f);
         VirtalDad.transform.GetChild(0).gameObject.GetComponent<Animator>().Play("bow_idle");
