@@ -30,7 +30,7 @@ public class RewardedVideoHelper : MonoBehaviour {
         RespawnPlayer=7,
         DoublePlayerHealth=8
     }
-    public static int reason = 1;
+    public static int reason = (int)RewardedVideoForReason.rewardCoins;
 	
 	void OnEnable() {
 
